@@ -1,0 +1,59 @@
+using System;
+using System.CodeDom.Compiler;
+using System.Diagnostics;
+using System.Xml.Serialization;
+using System.ComponentModel;
+
+namespace nfse_bratevia_uba_204 {
+	[Serializable]
+	[GeneratedCode("xsd", "4.8.3928.0")]
+	[DebuggerStepThrough]
+	[DesignerCategory("code")]
+	[XmlType(AnonymousType = true, Namespace = "http://nfe.uba.mg.gov.br/webservices/2.04/nfse_v204.xsd")]
+	[XmlRoot(Namespace = "http://nfe.uba.mg.gov.br/webservices/2.04/nfse_v204.xsd", IsNullable = false)]
+	public partial class ConsultarNfseServicoTomadoResposta {
+		private object itemField;
+
+		[XmlElement("ListaNfse", typeof(ConsultarNfseServicoTomadoRespostaListaNfse))]
+		[XmlElement("ListaMensagemRetorno", typeof(ListaMensagemRetorno))]
+		public object Item {
+			get {
+				return itemField;
+			}
+			set {
+				itemField = value;
+			}
+		}
+	}
+}
+namespace nfse_bratevia_uba_204 {
+	[Serializable]
+	[GeneratedCode("xsd", "4.8.3928.0")]
+	[DesignerCategory("code")]
+	[DebuggerStepThrough]
+	[XmlType(AnonymousType = true, Namespace = "http://nfe.uba.mg.gov.br/webservices/2.04/nfse_v204.xsd")]
+	public partial class ConsultarNfseServicoTomadoRespostaListaNfse {
+		private tcCompNfse[] compNfseField;
+		private string paginaField;
+
+		[XmlElement("CompNfse")]
+		public tcCompNfse[] CompNfse {
+			get {
+				return compNfseField;
+			}
+			set {
+				compNfseField = value;
+			}
+		}
+
+		[XmlElement(DataType = "nonNegativeInteger")]
+		public string Pagina {
+			get {
+				return this.paginaField;
+			}
+			set {
+				this.paginaField = value;
+			}
+		}
+	}
+}
