@@ -1,0 +1,35 @@
+using System;
+using System.CodeDom.Compiler;
+using System.Diagnostics;
+using System.Xml.Serialization;
+using System.ComponentModel;
+
+namespace nfse_bratevia_uba_204 {
+	[Serializable]
+	[GeneratedCode("xsd", "4.8.3928.0")]
+	[DebuggerStepThrough]
+	[DesignerCategory("code")]
+	[XmlType(AnonymousType = true, Namespace = "http://nfe.uba.mg.gov.br/webservices/2.04/nfse_v204.xsd")]
+	[XmlRoot(Namespace = "http://nfe.uba.mg.gov.br/webservices/2.04/nfse_v204.xsd", IsNullable = false)]
+	public partial class ConsultarNfseRpsEnvio {
+		private tcIdentificacaoRps identificacaoRpsField;
+		private tcIdentificacaoPessoaEmpresa prestadorField;
+		public tcIdentificacaoRps IdentificacaoRps {
+			get {
+				return identificacaoRpsField;
+			}
+			set {
+				identificacaoRpsField = value;
+			}
+		}
+
+		public tcIdentificacaoPessoaEmpresa Prestador {
+			get {
+				return prestadorField;
+			}
+			set {
+				prestadorField = value;
+			}
+		}
+	}
+}

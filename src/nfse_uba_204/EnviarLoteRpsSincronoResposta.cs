@@ -1,0 +1,29 @@
+using System;
+using System.CodeDom.Compiler;
+using System.Diagnostics;
+using System.Xml.Serialization;
+using System.ComponentModel;
+
+namespace nfse_bratevia_uba_204 {
+	[Serializable]
+	[GeneratedCode("xsd", "4.8.3928.0")]
+	[DebuggerStepThrough]
+	[DesignerCategory("code")]
+	[XmlType(AnonymousType = true, Namespace = "http://nfe.uba.mg.gov.br/webservices/2.04/nfse_v204.xsd")]
+	[XmlRoot(Namespace = "http://nfe.uba.mg.gov.br/webservices/2.04/nfse_v204.xsd", IsNullable = false)]
+	public partial class EnviarLoteRpsSincronoResposta {
+		private object itemField;
+
+		[XmlElement("ListaMensagemRetorno", typeof(ListaMensagemRetorno))]
+		[XmlElement("ListaMensagemRetornoLote", typeof(ListaMensagemRetornoLote))]
+		[XmlElement("ListaNfse", typeof(EnviarLoteRpsSincronoRespostaListaNfse))]
+		public object Item {
+			get {
+				return itemField;
+			}
+			set {
+				itemField = value;
+			}
+		}
+	}
+}
