@@ -293,7 +293,10 @@ namespace plugins
                 if (listCompNfse != null && listCompNfse.Count > 0)
                 {
                     //sucesso
-                    resposta = "<?xml version=\"1.0\" encoding=\"UTF-8\"?><ConsultarNfseFaixaResposta xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\" xmlns=\"http://www.abrasf.org.br/nfse.xsd\"><ListaNfse>" + MontaCompNfse(resposta2, envio.ConsultarNfseFaixaEnvio.Prestador.CpfCnpj.Item) + "</ListaNfse></ConsultarNfseFaixaResposta>";
+                    String CompNfse = "";
+                    foreach (XmlNode nodeCompNfse in resposta2doc.GetElementsByTagName("CompNfse", "*"))
+                        CompNfse += MontaCompNfse(nodeCompNfse.OuterXml, envio.ConsultarNfseFaixaEnvio.Prestador.CpfCnpj.Item);
+                    resposta = "<?xml version=\"1.0\" encoding=\"UTF-8\"?><ConsultarNfseFaixaResposta xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\" xmlns=\"http://www.abrasf.org.br/nfse.xsd\"><ListaNfse>" + CompNfse + "</ListaNfse></ConsultarNfseFaixaResposta>";
                 }
                 else
                 {
@@ -1013,7 +1016,9 @@ namespace plugins
 
                 if (nodesNumero != null && nodesNumero.Count > 0)
                 {
-                    String CompNfse = MontaCompNfse(respPref, envio.ConsultarLoteRpsEnvio.Prestador.CpfCnpj.Item);
+                    String CompNfse = "";
+                    foreach (XmlNode nodeCompNfse in xmlDoc.GetElementsByTagName("CompNfse", "*"))
+                        CompNfse += MontaCompNfse(nodeCompNfse.OuterXml, envio.ConsultarLoteRpsEnvio.Prestador.CpfCnpj.Item);
                     xmlRetorno = "<?xml version=\"1.0\" encoding=\"UTF-8\"?><ConsultarLoteRpsResposta xmlns=\"http://www.abrasf.org.br/nfse.xsd\">" +
                                     "<Situacao>4</Situacao>" +
                                     "<ListaNfse>" +
