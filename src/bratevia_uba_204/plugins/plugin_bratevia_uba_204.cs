@@ -1244,7 +1244,7 @@ namespace plugins
 
             //Verificando se existe parametro para o numero da nota
             string numNotaNfse = "";
-            if (CarregaParamNumeroNotaPrefeitura(cnpj))
+            if (!CarregaParamNumeroNotaPrefeitura(cnpj))
             {
                 numNotaNfse = retornaNumeroNfse(numeroNfse);
             }
