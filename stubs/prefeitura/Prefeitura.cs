@@ -42,16 +42,18 @@ namespace prefeitura
             listener.Start();
             new Thread(() =>
             {
-                while (listener.IsListening)
+                while (true)
                 {
+                    HttpListenerContext ctx;
                     try
                     {
-                        Atende(listener.GetContext());
+                        ctx = listener.GetContext();
                     }
                     catch (Exception ex) when (ex is HttpListenerException || ex is ObjectDisposedException)
                     {
-                        return;
+                        return; // stopped
                     }
+                    Atende(ctx);
                 }
             }) { IsBackground = true }.Start();
             return listener;
