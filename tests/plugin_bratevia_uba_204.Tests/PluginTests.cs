@@ -129,6 +129,13 @@ namespace plugin_bratevia_uba_204.Tests
 
             Assert.Equal(new[] { "202600000000021", "00001", "202600000000022", "00002" }, Valores(resposta, "Numero"));
             Assert.Equal(new[] { "AAA111", "BBB222" }, Valores(resposta, "CodigoVerificacao"));
+
+            Func<string, string> comp = n => "<CompNfse><Nfse><InfNfse><Numero>20260000000002" + n + "</Numero><CodigoVerificacao>C" + n + "</CodigoVerificacao><DataEmissao>2026-12-01</DataEmissao>" +
+                "<DeclaracaoPrestacaoServico><InfDeclaracaoPrestacaoServico><Rps><IdentificacaoRps><Numero>" + n + "</Numero><Serie>1</Serie><Tipo>1</Tipo></IdentificacaoRps>" +
+                "<DataEmissao>2026-12-01</DataEmissao></Rps></InfDeclaracaoPrestacaoServico></DeclaracaoPrestacaoServico></InfNfse></Nfse></CompNfse>";
+            BeltaroConsultarNfseEnvio envio = Le<BeltaroConsultarNfseEnvio>("<BeltaroConsultarNfseEnvio><ConsultarNfseFaixaEnvio>" + Prestador(A) + "</ConsultarNfseFaixaEnvio></BeltaroConsultarNfseEnvio>");
+            Assert.Equal(new[] { "C1", "C2" }, Valores(plugin.ConverteConsultarNfseFaixaRespostaOrig("<ConsultarNfseFaixaResposta xmlns=\"http://www.abrasf.org.br/nfse.xsd\"><ListaNfse>" +
+                comp("1") + comp("2") + "</ListaNfse></ConsultarNfseFaixaResposta>", envio), "CodigoVerificacao"));
         }
 
         [Fact]
@@ -144,6 +151,7 @@ namespace plugin_bratevia_uba_204.Tests
         [Fact]
         public void ConverteEnviarLoteRpsEnvio_leva_o_lote_ao_layout_da_cidade()
         {
+            CultureInfo.CurrentCulture = new CultureInfo("en-US"); // the values don't hang on the host's culture
             Cidade.EnviarLoteRpsEnvio dest = plugin.ConverteEnviarLoteRpsEnvio(Lote());
             string xml = Escreve(dest);
 
@@ -163,6 +171,10 @@ namespace plugin_bratevia_uba_204.Tests
             Assert.Contains("<Uf>MG</Uf>", xml);
             Assert.Contains("<Telefone>3235310000</Telefone>", xml);
             Assert.Contains("<Email>frota@serraverde.com.br</Email>", xml);
+
+            BeltaroEnviarLoteRpsEnvio semTomador = Lote();
+            semTomador.EnviarLoteRpsEnvio.LoteRps.ListaRps[0].InfDeclaracaoPrestacaoServico.Tomador = null;
+            Assert.Equal(0m, plugin.ConverteEnviarLoteRpsEnvio(semTomador).LoteRps.ListaRps[0].InfDeclaracaoPrestacaoServico.Servico.Valores.ValorPis);
         }
 
         [Theory]

@@ -12,6 +12,7 @@ using System.Reflection;
 using nfsecomum;
 using nfsetipos;
 using System.Globalization;
+using System.Security;
 using ParamsRTC = plugin_bratevia_uba_204.ParamsRTC;
 
 namespace plugins
@@ -210,7 +211,7 @@ namespace plugins
                         mensagem = node.ChildNodes.Item(1) != null ? node.ChildNodes.Item(1).InnerText : "";
                         correcao = node.ChildNodes.Item(2) != null ? node.ChildNodes.Item(2).InnerText : "";
 
-                        resposta2 += "<MensagemRetorno><Codigo>" + codigo + "</Codigo><Mensagem>" + mensagem + "</Mensagem><Correcao>" + correcao + "</Correcao></MensagemRetorno>";
+                        resposta2 += "<MensagemRetorno><Codigo>" + SecurityElement.Escape(codigo) + "</Codigo><Mensagem>" + SecurityElement.Escape(mensagem) + "</Mensagem><Correcao>" + SecurityElement.Escape(correcao) + "</Correcao></MensagemRetorno>";
                     }
                     resposta = "<ConsultarNfseRpsResposta xmlns=\"http://www.abrasf.org.br/nfse.xsd\"><ListaMensagemRetorno>" + resposta2 + "</ListaMensagemRetorno></ConsultarNfseRpsResposta>";
                 }
@@ -221,7 +222,7 @@ namespace plugins
                 resposta = "<ConsultarNfseRpsResposta xmlns=\"http://www.abrasf.org.br/nfse.xsd\"><ListaMensagemRetorno><MensagemRetorno><Codigo>E99</Codigo><Mensagem>Erro de exceção no plugin_ginfes</Mensagem><Correcao>" + ex.Message + "</Correcao></MensagemRetorno></ListaMensagemRetorno></ConsultarNfseRpsResposta>";
             }
 
-            Log.WriteLine("RESPOSTA convertida\r\n" + resposta2);
+            Log.WriteLine("RESPOSTA convertida\r\n" + resposta);
         }
 
         public void BeltaroConsultarNfse(BeltaroConsultarNfseEnvio envio, string url, X509Certificate2 certificado, ref string resposta)
@@ -311,7 +312,7 @@ namespace plugins
                         mensagem = node.ChildNodes.Item(1) != null ? node.ChildNodes.Item(1).InnerText : "";
                         correcao = node.ChildNodes.Item(2) != null ? node.ChildNodes.Item(2).InnerText : "";
 
-                        resposta2 += "<MensagemRetorno><Codigo>" + (mensagem.Trim() != "" ? codigo : "E99") + "</Codigo><Mensagem>" + (mensagem.Trim() != "" ? mensagem : codigo) + "</Mensagem>" + (correcao.Trim() != "" ? "<Correcao>" + correcao + "</Correcao>" : "") + "</MensagemRetorno>";
+                        resposta2 += "<MensagemRetorno><Codigo>" + SecurityElement.Escape(mensagem.Trim() != "" ? codigo : "E99") + "</Codigo><Mensagem>" + SecurityElement.Escape(mensagem.Trim() != "" ? mensagem : codigo) + "</Mensagem>" + (correcao.Trim() != "" ? "<Correcao>" + SecurityElement.Escape(correcao) + "</Correcao>" : "") + "</MensagemRetorno>";
                     }
 
                     resposta = "<?xml version=\"1.0\" encoding=\"UTF-8\"?><ConsultarNfseFaixaResposta xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\" xmlns=\"http://www.abrasf.org.br/nfse.xsd\"><ListaMensagemRetorno>" + resposta2 + "</ListaMensagemRetorno></ConsultarNfseFaixaResposta>";
@@ -408,8 +409,8 @@ namespace plugins
                 var origValor = origServico.Valores;
                 var origValores = orig.ComplementoServicos[0].Servico.Valores;
                 //valores
-                destValor.ValorServicos = decimal.Parse(origValor.ValorServicos.ToString("N2", new CultureInfo("pt-BR")));
-                destValor.ValorDeducoes = decimal.Parse(origValor.ValorDeducoes.ToString("N2", new CultureInfo("pt-BR")));
+                destValor.ValorServicos = decimal.Parse(origValor.ValorServicos.ToString("N2", new CultureInfo("pt-BR")), new CultureInfo("pt-BR"));
+                destValor.ValorDeducoes = decimal.Parse(origValor.ValorDeducoes.ToString("N2", new CultureInfo("pt-BR")), new CultureInfo("pt-BR"));
                 destValor.ValorDeducoesSpecified = origValor.ValorDeducoesSpecified;
 
                 decimal origValorPis = origValor.ValorPis;
@@ -426,7 +427,7 @@ namespace plugins
                 tcDadosTomador dadosTomador = origInfDeclaracaoPrestacaoServico.Tomador;
                 //VERIFICA SE O CLIENTE É PESSOA FISICA(CPF) OU JURIDICA(CNPJ)
                 //REGRA PARA SEPARAR RETENÇÕES APENAS PARA PESSOAS JURIDICAS(EMPRESAS/CNPJ)
-                if (dadosTomador.IdentificacaoTomador != null && dadosTomador.IdentificacaoTomador.CpfCnpj != null && dadosTomador.IdentificacaoTomador.CpfCnpj.Item != null && dadosTomador.IdentificacaoTomador.CpfCnpj.Item.Length > 11)
+                if (dadosTomador != null && dadosTomador.IdentificacaoTomador != null && dadosTomador.IdentificacaoTomador.CpfCnpj != null && dadosTomador.IdentificacaoTomador.CpfCnpj.Item != null && dadosTomador.IdentificacaoTomador.CpfCnpj.Item.Length > 11)
                 {
                     #region REGRAS PIS X COFINS X CSLL POR EMPRESA
                     Log.WriteLine("Tomador é Pessoa Jurídica!!!");
@@ -488,7 +489,7 @@ namespace plugins
                 //CONTINUAÇÃO DE REGRAS DO PIS
                 if (modalidadePis && origValorPis > 0)
                 {
-                    destValor.ValorPis = decimal.Parse(origValor.ValorPis.ToString("N2", new CultureInfo("pt-BR")));
+                    destValor.ValorPis = decimal.Parse(origValor.ValorPis.ToString("N2", new CultureInfo("pt-BR")), new CultureInfo("pt-BR"));
                     destValor.ValorPisSpecified = origValor.ValorPisSpecified;
                     destValor.pAliqPis = origValores.AliquotaPis;
                     destValor.pAliqPisSpecified = origValores.AliquotaPisSpecified;
@@ -496,7 +497,7 @@ namespace plugins
                 //CONTINUAÇÃO DE REGRAS DO COFINS
                 if (modalidadeCofins && origValorCofins > 0)
                 {
-                    destValor.ValorCofins = decimal.Parse(origValor.ValorCofins.ToString("N2", new CultureInfo("pt-BR")));
+                    destValor.ValorCofins = decimal.Parse(origValor.ValorCofins.ToString("N2", new CultureInfo("pt-BR")), new CultureInfo("pt-BR"));
                     destValor.ValorCofinsSpecified = origValor.ValorCofinsSpecified;
                     destValor.pAliqCofins = origValores.AliquotaCofins;
                     destValor.pAliqCofinsSpecified = origValores.AliquotaCofinsSpecified;
@@ -504,7 +505,7 @@ namespace plugins
                 //CONTINUAÇÃO DE REGRAS DO CSLL
                 if (modalidadeCsll && origValorCsll > 0)
                 {
-                    destValor.ValorCsll = decimal.Parse(origValor.ValorCsll.ToString("N2", new CultureInfo("pt-BR")));
+                    destValor.ValorCsll = decimal.Parse(origValor.ValorCsll.ToString("N2", new CultureInfo("pt-BR")), new CultureInfo("pt-BR"));
                     destValor.ValorCsllSpecified = origValor.ValorCsllSpecified;
                 }
 
@@ -512,24 +513,24 @@ namespace plugins
                 destValor.vBCPisCofins = origValor.ValorServicos;
                 destValor.vBCPisCofinsSpecified = true;
 
-                destValor.ValorInss = decimal.Parse(origValor.ValorInss.ToString("N2", new CultureInfo("pt-BR")));
+                destValor.ValorInss = decimal.Parse(origValor.ValorInss.ToString("N2", new CultureInfo("pt-BR")), new CultureInfo("pt-BR"));
                 destValor.ValorInssSpecified = origValor.ValorInssSpecified;
 
-                destValor.ValorIr = decimal.Parse(origValor.ValorIr.ToString("N2", new CultureInfo("pt-BR")));
+                destValor.ValorIr = decimal.Parse(origValor.ValorIr.ToString("N2", new CultureInfo("pt-BR")), new CultureInfo("pt-BR"));
                 destValor.ValorIrSpecified = origValor.ValorIrSpecified;
 
-                destValor.OutrasRetencoes = decimal.Parse(origValor.OutrasRetencoes.ToString("N2", new CultureInfo("pt-BR")));
+                destValor.OutrasRetencoes = decimal.Parse(origValor.OutrasRetencoes.ToString("N2", new CultureInfo("pt-BR")), new CultureInfo("pt-BR"));
                 destValor.OutrasRetencoesSpecified = origValor.OutrasRetencoesSpecified;
 
-                destValor.ValorIss = decimal.Parse(origValor.ValorIss.ToString("N2", new CultureInfo("pt-BR")));
+                destValor.ValorIss = decimal.Parse(origValor.ValorIss.ToString("N2", new CultureInfo("pt-BR")), new CultureInfo("pt-BR"));
                 destValor.ValorIssSpecified = origValor.ValorIssSpecified;
 
                 destValor.Aliquota = origValor.Aliquota;
                 destValor.AliquotaSpecified = origValor.AliquotaSpecified;
 
-                destValor.DescontoIncondicionado = decimal.Parse(origValor.DescontoIncondicionado.ToString("N2", new CultureInfo("pt-BR")));
+                destValor.DescontoIncondicionado = decimal.Parse(origValor.DescontoIncondicionado.ToString("N2", new CultureInfo("pt-BR")), new CultureInfo("pt-BR"));
                 destValor.DescontoIncondicionadoSpecified = origValor.DescontoIncondicionadoSpecified;
-                destValor.DescontoCondicionado = decimal.Parse(origValor.DescontoCondicionado.ToString("N2", new CultureInfo("pt-BR")));
+                destValor.DescontoCondicionado = decimal.Parse(origValor.DescontoCondicionado.ToString("N2", new CultureInfo("pt-BR")), new CultureInfo("pt-BR"));
                 destValor.DescontoCondicionadoSpecified = origValor.DescontoCondicionadoSpecified;
 
                 if (!string.IsNullOrWhiteSpace(origServico.tpRetPisCofins))
@@ -970,19 +971,19 @@ namespace plugins
             req.ContentType = "text/xml; charset=utf-8";
             req.Headers.Add("SOAPAction", "\"\"");
             string actionurl = "urn:uWebServiceIssDigitalIntf-IuWebServiceIssDigital#" + operacao;
-            req.Headers.Add("SOAPAction", actionurl);
+            req.Headers["SOAPAction"] = actionurl;
 
             UTF8Encoding encoding = new UTF8Encoding();
             byte[] bytes = encoding.GetBytes(soap);
 
             req.ContentLength = bytes.Length;
 
-            Stream strm = req.GetRequestStream();
+            using Stream strm = req.GetRequestStream();
             strm.Write(bytes, 0, bytes.Length);
             strm.Close();
             // Get the response and relay it back to the client.
-            WebResponse webResp = req.GetResponse();
-            StreamReader sr = new StreamReader(webResp.GetResponseStream());
+            using WebResponse webResp = req.GetResponse();
+            using StreamReader sr = new StreamReader(webResp.GetResponseStream());
             String respPref = sr.ReadToEnd();
             sr.Close();
 
@@ -1033,7 +1034,7 @@ namespace plugins
                     String situacaoLote = "3";
                     foreach (XmlNode node in listaInformativo)
                     {
-                        strRetorno += "<MensagemRetorno><Codigo>" + node.ChildNodes.Item(0).InnerText + "</Codigo><Mensagem>" + node.ChildNodes.Item(1).InnerText + "</Mensagem><Correcao></Correcao></MensagemRetorno>";
+                        strRetorno += "<MensagemRetorno><Codigo>" + SecurityElement.Escape(node.ChildNodes.Item(0).InnerText) + "</Codigo><Mensagem>" + SecurityElement.Escape(node.ChildNodes.Item(1).InnerText) + "</Mensagem><Correcao></Correcao></MensagemRetorno>";
                     }
 
                     xmlRetorno = "<ConsultarLoteRpsResposta xmlns=\"http://www.abrasf.org.br/nfse.xsd\"><Situacao>" + situacaoLote + "</Situacao><ListaMensagemRetorno>" + strRetorno + "</ListaMensagemRetorno></ConsultarLoteRpsResposta>";
@@ -1159,7 +1160,10 @@ namespace plugins
 
                 if (nodesNumero != null && nodesNumero.Count > 0)
                 {
-                    retorno = "<?xml version=\"1.0\" encoding=\"UTF-8\"?><ConsultarNfseFaixaResposta xmlns=\"http://www.abrasf.org.br/nfse.xsd\">" + MontaCompNfse(respostaWS, envio.ConsultarNfseFaixaEnvio.Prestador.CpfCnpj.Item) + "</ConsultarNfseFaixaResposta>";
+                    String CompNfse = "";
+                    foreach (XmlNode nodeCompNfse in xmlDoc.GetElementsByTagName("CompNfse", "*"))
+                        CompNfse += MontaCompNfse(nodeCompNfse.OuterXml, envio.ConsultarNfseFaixaEnvio.Prestador.CpfCnpj.Item);
+                    retorno = "<?xml version=\"1.0\" encoding=\"UTF-8\"?><ConsultarNfseFaixaResposta xmlns=\"http://www.abrasf.org.br/nfse.xsd\">" + CompNfse + "</ConsultarNfseFaixaResposta>";
                 }
                 else
                 {
@@ -1167,7 +1171,7 @@ namespace plugins
                     String strRetorno = "";
                     foreach (XmlNode node in listaMensagemRetorno)
                     {
-                        strRetorno += "<MensagemRetorno><Codigo>" + node.ChildNodes.Item(0).InnerText + "</Codigo><Mensagem>" + node.ChildNodes.Item(1).InnerText + "</Mensagem><Correcao></Correcao></MensagemRetorno>";
+                        strRetorno += "<MensagemRetorno><Codigo>" + SecurityElement.Escape(node.ChildNodes.Item(0).InnerText) + "</Codigo><Mensagem>" + SecurityElement.Escape(node.ChildNodes.Item(1).InnerText) + "</Mensagem><Correcao></Correcao></MensagemRetorno>";
                     }
 
                     retorno = "<ConsultarNfseFaixaResposta xmlns=\"http://www.abrasf.org.br/nfse.xsd\"><ListaMensagemRetorno>" + strRetorno + "</ListaMensagemRetorno></ConsultarNfseFaixaResposta>";
@@ -1223,7 +1227,7 @@ namespace plugins
                         mensagem = node.ChildNodes.Item(1) != null ? node.ChildNodes.Item(1).InnerText : "";
                         correcao = node.ChildNodes.Item(2) != null ? node.ChildNodes.Item(2).InnerText : "";
 
-                        strRetorno += "<MensagemRetorno><Codigo>" + codigo + "</Codigo><Mensagem>" + mensagem + "</Mensagem><Correcao>" + correcao + "</Correcao></MensagemRetorno>";
+                        strRetorno += "<MensagemRetorno><Codigo>" + SecurityElement.Escape(codigo) + "</Codigo><Mensagem>" + SecurityElement.Escape(mensagem) + "</Mensagem><Correcao>" + SecurityElement.Escape(correcao) + "</Correcao></MensagemRetorno>";
                     }
 
                     retorno = "<?xml version=\"1.0\" encoding=\"UTF-8\"?><CancelarNfseResposta xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\" xmlns=\"http://www.abrasf.org.br/nfse.xsd\"><ListaMensagemRetorno>" + strRetorno + "</ListaMensagemRetorno></CancelarNfseResposta>";
