@@ -637,20 +637,20 @@ namespace plugins
                     {
                         destTomadorServico.Contato = new nfse_bratevia_uba_204.tcContato();
 
-                        List<nfse_bratevia_uba_204.ItemsChoiceType> lItemsNaturalReferenceOrderDest1From27Origin = new List<nfse_bratevia_uba_204.ItemsChoiceType>();
-                        List<string> lItemsNaturalReferenceOrderDest2From27Origin = new List<string>();
+                        List<nfse_bratevia_uba_204.ItemsChoiceType> lItemsElementName = new List<nfse_bratevia_uba_204.ItemsChoiceType>();
+                        List<string> lItems = new List<string>();
                         if (origTomadorServico.Contato.Telefone != null)
                         {
-                            lItemsNaturalReferenceOrderDest1From27Origin.Add(nfse_bratevia_uba_204.ItemsChoiceType.Telefone);
-                            lItemsNaturalReferenceOrderDest2From27Origin.Add(origTomadorServico.Contato.Telefone);
+                            lItemsElementName.Add(nfse_bratevia_uba_204.ItemsChoiceType.Telefone);
+                            lItems.Add(origTomadorServico.Contato.Telefone);
                         }
                         if (origTomadorServico.Contato.Email != null)
                         {
-                            lItemsNaturalReferenceOrderDest1From27Origin.Add(nfse_bratevia_uba_204.ItemsChoiceType.Email);
-                            lItemsNaturalReferenceOrderDest2From27Origin.Add(origTomadorServico.Contato.Email);
+                            lItemsElementName.Add(nfse_bratevia_uba_204.ItemsChoiceType.Email);
+                            lItems.Add(origTomadorServico.Contato.Email);
                         }
-                        destTomadorServico.Contato.ItemsElementName = lItemsNaturalReferenceOrderDest1From27Origin.ToArray();
-                        destTomadorServico.Contato.Items = lItemsNaturalReferenceOrderDest2From27Origin.ToArray();
+                        destTomadorServico.Contato.ItemsElementName = lItemsElementName.ToArray();
+                        destTomadorServico.Contato.Items = lItems.ToArray();
                     }
                 }
                 //FINAL DE TOMADOR TAG
