@@ -1055,16 +1055,16 @@ namespace plugins
         /// <returns>um XML montado pelo integrador completo com todas as tags adicionais de CompNfse</returns>
         public static String MontaCompNfse(String respPrefeitura, String cnpj)
         {
-            XmlDocument doc03 = new System.Xml.XmlDocument();
-            doc03.XmlResolver = null;
-            doc03.LoadXml(respPrefeitura);
-            XmlNodeList nodesNumero = doc03.GetElementsByTagName("Numero", "*");
-            XmlNodeList nodesCodigoVerificacao = doc03.GetElementsByTagName("CodigoVerificacao", "*");
-            XmlNodeList nodesIdentificacaoRps = doc03.GetElementsByTagName("IdentificacaoRps");
-            XmlNodeList nodesDataEmissao = doc03.GetElementsByTagName("DataEmissao");
-            XmlNodeList nodesOptanteSimples = doc03.GetElementsByTagName("OptanteSimplesNacional", "*");
+            XmlDocument xmlDoc = new XmlDocument();
+            xmlDoc.XmlResolver = null;
+            xmlDoc.LoadXml(respPrefeitura);
+            XmlNodeList nodesNumero = xmlDoc.GetElementsByTagName("Numero", "*");
+            XmlNodeList nodesCodigoVerificacao = xmlDoc.GetElementsByTagName("CodigoVerificacao", "*");
+            XmlNodeList nodesIdentificacaoRps = xmlDoc.GetElementsByTagName("IdentificacaoRps");
+            XmlNodeList nodesDataEmissao = xmlDoc.GetElementsByTagName("DataEmissao");
+            XmlNodeList nodesOptanteSimples = xmlDoc.GetElementsByTagName("OptanteSimplesNacional", "*");
 
-            XmlNodeList nodesNfseSubstituida = doc03.GetElementsByTagName("NfseSubstituida", "*");
+            XmlNodeList nodesNfseSubstituida = xmlDoc.GetElementsByTagName("NfseSubstituida", "*");
 
             //identificacao rps
 
