@@ -953,7 +953,7 @@ namespace plugins
             "<soapenv:Body>" +
             "<nfse:" + operacao + ">" +
             "<nfseCabecMsg>" +
-            "<![CDATA[<cabecalho xmlns=\"http://www.abrasf.org.br/nfse.xsd\" versao=\"2.04\"><versaoDados>2.04</versaoDados></cabecalho>]]>" +
+            "<![CDATA[" + CABECALHO + "]]>" +
             "</nfseCabecMsg>" +
             "<nfseDadosMsg>" +
             "<![CDATA[" + xml + "]]>" +
