@@ -1304,7 +1304,7 @@ namespace plugins
                     }
                 }
             }
-            return (retorno.Equals("s") ? true : false);
+            return retorno.Equals("s");
         }
 
         /// <summary>
