@@ -77,7 +77,7 @@ namespace plugins
 
             if (envio.Ambiente.ToUpper().Equals("P"))
             {
-                xml = xml.Replace("xmlns=\"http://homologacaouba.versatecnologia.com.br/webservices/2.04/nfse_v204.xsd\"", "xmlns=\"http://nfe.uba.mg.gov.br/webservices/2.04/nfse_v204.xsd\"").Replace(NAMESPACE, NAMESPACEPROD);
+                xml = xml.Replace("xmlns=\"" + NAMESPACEHOM + "\"", "xmlns=\"" + NAMESPACEPROD + "\"").Replace(NAMESPACE, NAMESPACEPROD);
             }
             else
             {
@@ -145,7 +145,7 @@ namespace plugins
 
             if (envio.Ambiente.ToUpper().Equals("P"))
             {
-                xml = xml.Replace("xmlns=\"http://homologacaouba.versatecnologia.com.br/webservices/2.04/nfse_v204.xsd\"","xmlns=\"http://nfe.uba.mg.gov.br/webservices/2.04/nfse_v204.xsd\"").Replace(NAMESPACE, NAMESPACEPROD);
+                xml = xml.Replace("xmlns=\"" + NAMESPACEHOM + "\"","xmlns=\"" + NAMESPACEPROD + "\"").Replace(NAMESPACE, NAMESPACEPROD);
             }
             else{
                 xml = xml.Replace(NAMESPACE, NAMESPACEHOM);
@@ -245,7 +245,7 @@ namespace plugins
 
             if (envio.Ambiente.ToUpper().Equals("P"))
             {
-                xml = xml.Replace("xmlns=\"http://homologacaouba.versatecnologia.com.br/webservices/2.04/nfse_v204.xsd\"", "xmlns=\"http://nfe.uba.mg.gov.br/webservices/2.04/nfse_v204.xsd\"").Replace(NAMESPACE, NAMESPACEPROD);
+                xml = xml.Replace("xmlns=\"" + NAMESPACEHOM + "\"", "xmlns=\"" + NAMESPACEPROD + "\"").Replace(NAMESPACE, NAMESPACEPROD);
             }
             else
             {
