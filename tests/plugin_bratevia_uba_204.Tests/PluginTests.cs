@@ -278,6 +278,8 @@ namespace plugin_bratevia_uba_204.Tests
             Assert.Equal(new[] { "NFS-e já cancelada" }, Valores(erro, "Mensagem"));
             Assert.Equal(new[] { "Nada a fazer" }, Valores(erro, "Correcao"));
             Assert.Equal(new[] { "E99" }, Valores(plugin.ConverteCancelarNfseRespostaOrig("<CancelarNfseResposta", envio), "Codigo"));
+            BeltaroConsultarNfseEnvio faixa = Le<BeltaroConsultarNfseEnvio>("<BeltaroConsultarNfseEnvio><ConsultarNfseFaixaEnvio>" + Prestador(A) + "</ConsultarNfseFaixaEnvio></BeltaroConsultarNfseEnvio>");
+            Assert.Equal(new[] { "E99" }, Valores(plugin.ConverteConsultarNfseFaixaRespostaOrig("<a><<b/></a>", faixa), "Codigo")); // the exception's message holds '<'
         }
 
         [Fact]
