@@ -969,7 +969,6 @@ namespace plugins
             req.ClientCertificates.Add(certificado);
             req.Method = "POST";
             req.ContentType = "text/xml; charset=utf-8";
-            req.Headers.Add("SOAPAction", "\"\"");
             string actionurl = "urn:uWebServiceIssDigitalIntf-IuWebServiceIssDigital#" + operacao;
             req.Headers["SOAPAction"] = actionurl;
 
